@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no members.
+/// </summary>
+public class Cloud : MonoBehaviour
+{
+}

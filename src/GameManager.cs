@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Empty plain class: no members, no base type beyond object.
+/// </summary>
+public class GameManager
+{
+}

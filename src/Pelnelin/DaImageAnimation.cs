@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Pelnelin
+{
+	public class DaImageAnimation : MonoBehaviour
+	{
+	}
+}

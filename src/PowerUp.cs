@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No members. It cannot be attached to a GameObject as a component.
+/// </summary>
+public class PowerUp
+{
+}

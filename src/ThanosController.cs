@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No fields or methods. As a plain class it holds no state whatsoever.
+/// </summary>
+public class ThanosController
+{
+}
