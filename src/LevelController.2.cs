@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Drives one level: owns the per-level systems, advances them in a fixed order each physics step,
 /// and runs the start, restart, complete and fail flows.
 /// </summary>
-public class LevelController : MonoBehaviour
+public partial class LevelController : MonoBehaviour
 {
     private const int BoosterPrice = 5;
     private const int BoosterTutorialLevel = 5;

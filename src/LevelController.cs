@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class LevelController
+public partial class LevelController
 {
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Pelnelin;
 using UnityEngine.Serialization;
 
-public class Player : MonoBehaviour {
+public partial class Player : MonoBehaviour {
     [SerializeField]
     private Color ropeCanMoveColor = new Color();
 
