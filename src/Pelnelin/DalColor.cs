@@ -5,7 +5,7 @@ namespace Pelnelin
 {
 	public static class DalColor
 	{
-		public static Color ChangeAlpha(Color src, float alpha)
+		public static Color ChangeAlpha(this Color src, float alpha)
 		{
 			// Color is a struct, so src itself stays unchanged.
 			Color newColor = src;
