@@ -156,10 +156,6 @@ public partial class LevelController : MonoBehaviour
         // Stops camera, dance and tutorial coroutines left over from the previous run.
         StopAllCoroutines();
 
-        // Coins are hidden on an already completed level, so replaying it shows none to collect.
-        if (LevelDataManager.IsLevelCompleted(LevelListData.Type.ZipLine, CustomSceneManager.CurrentLevelData.LevelNo))
-            coinSystem.HideCoins();
-
         foreach (var checkPoint in checkPointSystem.checkPoints)
             checkPoint.arrivedDudeNumber = 0;
 
@@ -175,6 +171,10 @@ public partial class LevelController : MonoBehaviour
             coinSystem.ResetToCheckpoint();
             extraDudePowerUpSystem.ResetToCheckpoint(startCheckpoint);
         }
+
+        // Coins are hidden on an already completed level, so replaying it shows none to collect.
+        if (LevelDataManager.IsLevelCompleted(LevelListData.Type.ZipLine, CustomSceneManager.CurrentLevelData.LevelNo))
+            coinSystem.HideCoins();
 
         // On a checkpoint restart the same LevelState object is reused, so nStars and the rope
         // state machine carry over; only the flags and rope state are reset here.

@@ -65,7 +65,7 @@ public class LevelDataManager : UnitySingleton<LevelDataManager> {
         Instance.levelListTable[type].UpdateStarNumber(levelNo, nStars);
     }
 
-    public static bool IsLevelCompleted(LevelListData.Type type, int levelNo) => true;
+    public static bool IsLevelCompleted(LevelListData.Type type, int levelNo) => levelNo < Instance.levelListTable[type].StarNumbers.Count;
 
     
     public static LevelData GetLevelData(LevelListData.Type type, int levelNo) => Instance.levelListTable[type].levelListData.Levels[levelNo];
@@ -77,10 +77,13 @@ public class LevelDataManager : UnitySingleton<LevelDataManager> {
         return mapItem.levelListData.Levels[mapItem.LastUnlockedLevelNo];
     }
 
-    public static int GetLastUnlockedLevelNo(LevelListData.Type type) => 90;
+    public static int GetLastUnlockedLevelNo(LevelListData.Type type) => Instance.levelListTable[type].LastUnlockedLevelNo;
 
 
-    public static int GetStarNumber(LevelListData.Type type, int levelNo) => 270;
+    public static int GetStarNumber(LevelListData.Type type, int levelNo) {
+        var starNumbers = Instance.levelListTable[type].StarNumbers;
+        return levelNo < starNumbers.Count ? starNumbers[levelNo] : 0;
+    }
 
 
     public static int GetNumberOfLevels(LevelListData.Type type) => Instance.levelListTable[type].levelListData.Levels.Count;
