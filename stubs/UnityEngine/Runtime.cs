@@ -24,7 +24,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float time => (float)(inFixedStep ? fixedNow : now);
-        public static float unscaledTime => (float)unscaledNow;
         public static float realtimeSinceStartup => (float)unscaledNow;
         public static int frameCount { get; private set; }
 
@@ -84,7 +83,6 @@ namespace UnityEngine
         static List<KeyCode> pendingKeys = new List<KeyCode>(), keysNow = new List<KeyCode>();
 
         public static Vector3 mousePosition => mouse;
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && downNow;
         public static bool GetMouseButtonUp(int button) => button == 0 && upNow;
         public static bool GetKeyDown(KeyCode key) => keysNow.Contains(key);
