@@ -23,14 +23,15 @@ namespace GoogleMobileAds.Api
 		public double Amount = 1;
 	}
 
-	public class InterstitialAd
+	/// <summary>
+	/// Stand-in only: what both kinds of ad share. Show logs and closes a loaded ad.
+	/// </summary>
+	public abstract class StandInAd
 	{
-		private readonly string adUnitId;
+		protected readonly string adUnitId;
 		private bool loaded;
 
-		public event EventHandler<EventArgs> OnAdClosed;
-
-		public InterstitialAd(string adUnitId)
+		protected StandInAd(string adUnitId)
 		{
 			this.adUnitId = adUnitId;
 		}
@@ -50,39 +51,35 @@ namespace GoogleMobileAds.Api
 			if (!loaded)
 				return;
 			loaded = false;
+			Shown();
+		}
+
+		protected abstract void Shown();
+	}
+
+	public class InterstitialAd : StandInAd
+	{
+		public InterstitialAd(string adUnitId) : base(adUnitId)
+		{
+		}
+
+		protected override void Shown()
+		{
 			Debug.Log($"Ad: interstitial {adUnitId} shown and closed");
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}
 
-	public class RewardedAd
+	public class RewardedAd : StandInAd
 	{
-		private readonly string adUnitId;
-		private bool loaded;
-
 		public event EventHandler<Reward> OnUserEarnedReward;
 		public event EventHandler<EventArgs> OnAdClosed;
 
-		public RewardedAd(string adUnitId)
+		public RewardedAd(string adUnitId) : base(adUnitId)
 		{
-			this.adUnitId = adUnitId;
 		}
 
-		public void LoadAd(AdRequest request)
+		protected override void Shown()
 		{
-			loaded = true;
-		}
-
-		public bool IsLoaded()
-		{
-			return loaded;
-		}
-
-		public void Show()
-		{
-			if (!loaded)
-				return;
-			loaded = false;
 			var reward = new Reward();
 			Debug.Log($"Ad: rewarded {adUnitId} shown, reward {reward.Amount} {reward.Type}, closed");
 			OnUserEarnedReward?.Invoke(this, reward);

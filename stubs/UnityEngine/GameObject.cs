@@ -15,8 +15,6 @@ namespace UnityEngine
         bool active = true;
         int layerIndex;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             Init(name, typeof(Transform));
@@ -44,7 +42,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string value) => tag == value;
 
         public int layer
         {

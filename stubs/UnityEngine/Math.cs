@@ -69,7 +69,6 @@ namespace UnityEngine
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
@@ -225,16 +224,7 @@ namespace UnityEngine
 
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Tan(float f) => (float)Math.Tan(f);
-        public static float Asin(float f) => (float)Math.Asin(f);
-        public static float Acos(float f) => (float)Math.Acos(f);
-        public static float Atan(float f) => (float)Math.Atan(f);
-        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Exp(float power) => (float)Math.Exp(power);
-        public static float Floor(float f) => (float)Math.Floor(f);
-        public static float Round(float f) => (float)Math.Round(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
@@ -249,7 +239,6 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new Color(1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f);
         public static Color red => new Color(1f, 0f, 0f);
         public static Color green => new Color(0f, 1f, 0f);
         public static Color blue => new Color(0f, 0f, 1f);
@@ -293,32 +282,11 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        static readonly Dictionary<string, string> names = new Dictionary<string, string>
-        {
-            ["red"] = "#FF0000", ["cyan"] = "#00FFFF", ["blue"] = "#0000FF", ["darkblue"] = "#0000A0",
-            ["lightblue"] = "#ADD8E6", ["purple"] = "#800080", ["yellow"] = "#FFFF00", ["lime"] = "#00FF00",
-            ["fuchsia"] = "#FF00FF", ["white"] = "#FFFFFF", ["silver"] = "#C0C0C0", ["grey"] = "#808080",
-            ["black"] = "#000000", ["orange"] = "#FFA500", ["brown"] = "#A52A2A", ["maroon"] = "#800000",
-            ["green"] = "#008000", ["olive"] = "#808000", ["navy"] = "#000080", ["teal"] = "#008080",
-            ["aqua"] = "#00FFFF", ["magenta"] = "#FF00FF",
-        };
-
-        /// <summary>"#RGB", "#RGBA", "#RRGGBB", "#RRGGBBAA" or a colour name.</summary>
+        /// <summary>"#RRGGBB" or "#RRGGBBAA".</summary>
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
             color = default;
-            if (string.IsNullOrEmpty(htmlString))
-                return false;
-            if (htmlString[0] != '#')
-                return names.TryGetValue(htmlString.ToLowerInvariant(), out string hex) && TryParseHtmlString(hex, out color);
-            string digits = htmlString.Substring(1);
-            if (digits.Length == 3 || digits.Length == 4)
-            {
-                string wide = "";
-                foreach (char c in digits)
-                    wide += new string(c, 2);
-                digits = wide;
-            }
+            string digits = htmlString != null && htmlString.StartsWith("#") ? htmlString.Substring(1) : "";
             if ((digits.Length != 6 && digits.Length != 8)
                 || !uint.TryParse(digits, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint v))
                 return false;
@@ -423,8 +391,6 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
             new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 
-        public Keyframe[] keys => (Keyframe[])curveKeys.Clone();
-        public int length => curveKeys.Length;
 
         /// <summary>Linear between the keys, held flat before the first and after the last.</summary>
         public float Evaluate(float time)

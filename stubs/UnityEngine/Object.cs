@@ -34,11 +34,9 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Clone(original, parent, instantiateInWorldSpace, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        /// <summary>The clone keeps the original's local position, rotation and scale under parent.</summary>
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
         /// <summary>Takes effect at the end of the current frame (or after t seconds of game time).</summary>
         public static void Destroy(Object obj, float t = 0f)
@@ -81,7 +79,7 @@ namespace UnityEngine
 
         // ---- Instantiate -------------------------------------------------------------------
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion rotation)
+        static Object Clone(Object original, Transform parent)
         {
             if (original is null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -110,12 +108,7 @@ namespace UnityEngine
             // The clone is placed before any of its messages run.
             Transform rt = root.transform, st = source.transform;
             rt.Attach(parent);
-            if (position.HasValue)
-            {
-                rt.position = position.Value;
-                rt.rotation = rotation;
-            }
-            else if (worldStays || (parent is null && !(st.parent is null)))
+            if (parent is null && !(st.parent is null))
             {
                 rt.position = st.position;
                 rt.rotation = st.rotation;
