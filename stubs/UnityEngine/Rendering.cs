@@ -39,8 +39,6 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        Texture2D() { }
-
         public Texture2D(int width, int height)
         {
             this.width = width;
@@ -55,7 +53,6 @@ namespace UnityEngine
     {
         Sprite() { }
 
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         /// <summary>In pixels from the rect's bottom-left corner, as in Unity.</summary>
         public Vector2 pivot { get; private set; }
@@ -69,7 +66,6 @@ namespace UnityEngine
         /// <summary>pivot is normalized (0..1) over rect.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite
         {
-            texture = texture,
             rect = rect,
             pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
             pixelsPerUnit = pixelsPerUnit,
@@ -122,10 +118,8 @@ namespace UnityEngine
     {
         AudioClip() { }
 
-        public float length { get; private set; }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+            new AudioClip { name = name };
     }
 
     public class AudioSource : Behaviour

@@ -20,9 +20,7 @@ namespace UnityEngine
 
         /// <summary>Inside FixedUpdate this is fixedDeltaTime, as in Unity.</summary>
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
         public static float time => (float)(inFixedStep ? fixedNow : now);
         public static float realtimeSinceStartup => (float)unscaledNow;
         public static int frameCount { get; private set; }
@@ -30,8 +28,7 @@ namespace UnityEngine
         internal static void Advance(float delta)
         {
             frameCount++;
-            unscaledDeltaTime = delta;
-            frameDelta = delta * timeScale;
+            frameDelta = delta;
             now += frameDelta;
             unscaledNow += delta;
         }
@@ -52,9 +49,8 @@ namespace UnityEngine
             now = unscaledNow = fixedNow = 0;
             fixedStepCount = frameCount = 0;
             inFixedStep = false;
-            frameDelta = unscaledDeltaTime = 0f;
+            frameDelta = 0f;
             fixedDeltaTime = 0.02f;
-            timeScale = 1f;
         }
     }
 
@@ -70,7 +66,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -231,15 +226,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) => this.header = header;
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -247,7 +240,6 @@ namespace UnityEngine
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
