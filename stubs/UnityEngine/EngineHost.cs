@@ -73,11 +73,11 @@ namespace UnityEngine
             Engine.ProcessDestroys();
         }
 
-        /// <summary>Frames of 1/60 s until the given unscaled seconds have passed or the game quit.</summary>
+        /// <summary>Frames of 1/60 s until the given seconds have passed or the game quit.</summary>
         public static void Run(float seconds)
         {
-            double end = Time.unscaledNow + seconds;
-            while (!QuitRequested && Time.unscaledNow + 1e-6 < end)
+            double end = Time.now + seconds;
+            while (!QuitRequested && Time.now + 1e-6 < end)
                 Frame();
         }
 

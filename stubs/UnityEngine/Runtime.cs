@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Time
     {
         /// <summary>Kept in double so long runs do not drift; exposed as float like Unity.</summary>
-        internal static double now, unscaledNow, fixedNow;
+        internal static double now, fixedNow;
         internal static int fixedStepCount;
         internal static bool inFixedStep;
         static float frameDelta;
@@ -22,7 +22,7 @@ namespace UnityEngine
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)(inFixedStep ? fixedNow : now);
-        public static float realtimeSinceStartup => (float)unscaledNow;
+        public static float realtimeSinceStartup => (float)now;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float delta)
@@ -30,7 +30,6 @@ namespace UnityEngine
             frameCount++;
             frameDelta = delta;
             now += frameDelta;
-            unscaledNow += delta;
         }
 
         /// <summary>Starts the next fixed step if game time has reached it.</summary>
@@ -46,7 +45,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            now = unscaledNow = fixedNow = 0;
+            now = fixedNow = 0;
             fixedStepCount = frameCount = 0;
             inFixedStep = false;
             frameDelta = 0f;
@@ -194,7 +193,7 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    /// <summary>Waits in unscaled time; the wait starts when first checked, as in Unity.</summary>
+    /// <summary>Waits in real time (game time here, as nothing scales it); the wait starts when first checked, as in Unity.</summary>
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         double waitUntil = -1;
@@ -208,8 +207,8 @@ namespace UnityEngine
             get
             {
                 if (waitUntil < 0)
-                    waitUntil = Time.unscaledNow + waitTime;
-                bool wait = Time.unscaledNow + 1e-6 < waitUntil;
+                    waitUntil = Time.now + waitTime;
+                bool wait = Time.now + 1e-6 < waitUntil;
                 if (!wait)
                     waitUntil = -1;
                 return wait;
