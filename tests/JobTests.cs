@@ -158,7 +158,12 @@ public class JobTests
     public void J10_TheExtraRiderPowerUpBringsItsRidersAlong()
     {
         Level(1);
-        Run(Leg1, Send, Leg2, "press 20 5");
+        // Restarting from the station while riders slide over the power-up brings back only the
+        // riders that reached the station, and the power-up with its standing riders.
+        var restarted = Show(Leg1, Send, Leg2, "press 20 5;wait 1.5;release;click restartButton;click restartFromCheckPointButton;wait 1");
+        Assert.Equal(Number(Line(restarted, "station Station1"), "riders waiting (\\d+)"), Number(restarted, "riders (\\d+),"));
+        Assert.Contains("standing riders 6", restarted);
+        Run(Leg2, "press 20 5");
         // Every rider seen on the way; the ones the power-up adds are new.
         var riders = Object.FindObjectOfType<DudeController>().dudes;
         var seen = riders.ToList();

@@ -47,10 +47,13 @@ namespace UnityEngine
         /// <summary>Loads a scene at once (used for the first scene).</summary>
         public static void LoadScene(string name) => Engine.LoadScene(name);
 
-        /// <summary>One frame: pending scene load, input edges, time, fixed steps (FixedUpdate, then
-        /// WaitForFixedUpdate), Start, Update, coroutines, LateUpdate, end-of-frame destroys.</summary>
+        /// <summary>One frame: destroys asked for between frames (a click's, which Unity handles in a
+        /// frame's Update and carries out at that frame's end), pending scene load, input edges, time,
+        /// fixed steps (FixedUpdate, then WaitForFixedUpdate), Start, Update, coroutines, LateUpdate,
+        /// end-of-frame destroys.</summary>
         public static void Frame(float deltaTime = 1f / 60f)
         {
+            Engine.ProcessDestroys();
             if (SceneManager.pendingScene != null)
             {
                 string scene = SceneManager.pendingScene;
