@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The scenes of the build, in build order: Preload (the first scene), MainMenu, LevelMenu and one
@@ -69,7 +68,6 @@ static class Scenes
         go.tag = "MainCamera";
         go.transform.position = new Vector3(x, y, -10);
         var cam = go.AddComponent<Camera>();
-        cam.orthographic = true;
         cam.orthographicSize = size;
         return cam;
     }

@@ -15,7 +15,7 @@ namespace UnityEngine.Purchasing
 
 	public enum ProductType { Consumable, NonConsumable }
 
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
 	public enum PurchaseFailureReason { PaymentDeclined, ProductUnavailable }
 
@@ -35,7 +35,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id;
-		public ProductType type;
 	}
 
 	public class ProductMetadata
@@ -78,7 +77,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			definitions.Add(new ProductDefinition { id = id, type = type });
+			definitions.Add(new ProductDefinition { id = id });
 			return this;
 		}
 	}

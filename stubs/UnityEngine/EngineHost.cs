@@ -76,16 +76,8 @@ namespace UnityEngine
             Engine.ProcessDestroys();
         }
 
-        /// <summary>Frames of 1/60 s until the given seconds have passed or the game quit.</summary>
-        public static void Run(float seconds)
-        {
-            double end = Time.now + seconds;
-            while (!QuitRequested && Time.now + 1e-6 < end)
-                Frame();
-        }
-
         /// <summary>Mouse position in screen pixels.</summary>
-        public static Vector3 MousePosition { get => Input.mouse; set => Input.mouse = value; }
+        public static Vector3 MousePosition { set => Input.mouse = value; }
 
         /// <summary>Left button held or not; GetMouseButtonDown/Up are true during the next frame.</summary>
         public static void SetMouseButton(bool down) => Input.SetMouseButton(down);

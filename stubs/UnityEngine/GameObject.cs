@@ -71,9 +71,8 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    if (needed != null && GetComponent(needed) is null)
-                        AddComponent(needed);
+                if (GetComponent(require.m_Type0) is null)
+                    AddComponent(require.m_Type0);
             if (componentType == typeof(RectTransform))
             {
                 if (!(transform is RectTransform))

@@ -10,10 +10,8 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider2D collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collider2D : Behaviour
@@ -94,18 +92,14 @@ namespace UnityEngine
     {
         public float drag;
         public float angularDrag = 0.05f;
-        // Sums of what AddForce / AddTorque were given; nothing is moved by them.
-        public Vector2 totalForce;
-        public float totalTorque;
 
+        // Nothing is moved by a force or a torque.
         public void AddForce(Vector2 force)
         {
-            totalForce += force;
         }
 
         public void AddTorque(float torque)
         {
-            totalTorque += torque;
         }
     }
 
@@ -148,9 +142,7 @@ namespace UnityEngine
                 if (t <= distance && t < bestT)
                 {
                     bestT = t;
-                    Vector2 centre = origin + dir * t;
-                    Vector2 p = ClosestOnBoundary(centre, poly);
-                    best = new RaycastHit2D { collider = c, distance = t, point = p, normal = (centre - p).normalized };
+                    best = new RaycastHit2D { collider = c, distance = t, point = ClosestOnBoundary(origin + dir * t, poly) };
                 }
             }
             return best;
@@ -247,25 +239,14 @@ namespace UnityEngine
                     continue;
                 if (Inside(origin, poly))
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin, normal = -dir, distance = 0 });
+                    hits.Add(new RaycastHit2D { collider = c, point = origin, distance = 0 });
                     continue;
                 }
                 float best = float.MaxValue;
-                Vector2 normal = Vector2.zero;
                 for (int i = 0; i < poly.Length; i++)
-                {
-                    Vector2 a = poly[i], b = poly[(i + 1) % poly.Length];
-                    float t = RaySegment(origin, dir, a, b);
-                    if (t < best)
-                    {
-                        best = t;
-                        normal = new Vector2(b.y - a.y, a.x - b.x).normalized;
-                        if (Dot(normal, dir) > 0)
-                            normal = -normal;
-                    }
-                }
+                    best = Mathf.Min(best, RaySegment(origin, dir, poly[i], poly[(i + 1) % poly.Length]));
                 if (best <= distance)
-                    hits.Add(new RaycastHit2D { collider = c, point = origin + dir * best, normal = normal, distance = best });
+                    hits.Add(new RaycastHit2D { collider = c, point = origin + dir * best, distance = best });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits;
@@ -274,11 +255,6 @@ namespace UnityEngine
         private static float Cross(Vector2 a, Vector2 b)
         {
             return a.x * b.y - a.y * b.x;
-        }
-
-        private static float Dot(Vector2 a, Vector2 b)
-        {
-            return a.x * b.x + a.y * b.y;
         }
 
         // Distance along the unit direction dir from o to segment ab, or MaxValue if the ray misses it.
@@ -296,7 +272,7 @@ namespace UnityEngine
         private static float RayCircle(Vector2 o, Vector2 dir, Vector2 centre, float radius)
         {
             Vector2 m = o - centre;
-            float b = Dot(m, dir), c = Dot(m, m) - radius * radius;
+            float b = Vector2.Dot(m, dir), c = Vector2.Dot(m, m) - radius * radius;
             float disc = b * b - c;
             if (disc < 0 || dir.sqrMagnitude == 0)
                 return float.MaxValue;
@@ -329,8 +305,8 @@ namespace UnityEngine
         private static Vector2 ClosestOnSegment(Vector2 p, Vector2 a, Vector2 b)
         {
             Vector2 e = b - a;
-            float len = Dot(e, e);
-            float t = len > 0 ? Mathf.Clamp01(Dot(p - a, e) / len) : 0;
+            float len = Vector2.Dot(e, e);
+            float t = len > 0 ? Mathf.Clamp01(Vector2.Dot(p - a, e) / len) : 0;
             return a + e * t;
         }
 

@@ -21,7 +21,6 @@ namespace UnityEngine
         /// <summary>Inside FixedUpdate this is fixedDeltaTime, as in Unity.</summary>
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)(inFixedStep ? fixedNow : now);
         public static float realtimeSinceStartup => (float)now;
         public static int frameCount { get; private set; }
 
@@ -53,20 +52,14 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-    }
+    public enum KeyCode { Escape = 27 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     /// <summary>The host's mouse and keys; there is no touch screen (touchCount is 0).</summary>
@@ -177,7 +170,7 @@ namespace UnityEngine
     public class YieldInstruction { }
 
     /// <summary>Waits in scaled game time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
@@ -193,27 +186,10 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    /// <summary>Waits in real time (game time here, as nothing scales it); the wait starts when first checked, as in Unity.</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
+    /// <summary>Waits in real time, which is game time here as nothing scales it.</summary>
+    public sealed class WaitForSecondsRealtime : WaitForSeconds
     {
-        double waitUntil = -1;
-
-        public WaitForSecondsRealtime(float time) => waitTime = time;
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (waitUntil < 0)
-                    waitUntil = Time.now + waitTime;
-                bool wait = Time.now + 1e-6 < waitUntil;
-                if (!wait)
-                    waitUntil = -1;
-                return wait;
-            }
-        }
+        public WaitForSecondsRealtime(float time) : base(time) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -248,9 +224,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) => m_Type1 = requiredComponent2;
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) => m_Type2 = requiredComponent3;
     }
 }

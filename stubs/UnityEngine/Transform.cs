@@ -2,7 +2,6 @@
 // parent/child hierarchy with local position, rotation and scale, world values computed through the
 // parents. RectTransform only adds sizeDelta and an anchoredPosition that is its local x and y
 // (no anchors or layout).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
