@@ -213,7 +213,10 @@ public static class Host
         return t.parent != null ? PathOf(t.parent) + "/" + name : name;
     }
 
-    static string Name(Transform t)
+    /// <summary>
+    /// An object's name without "(Clone)".
+    /// </summary>
+    public static string Name(Transform t)
     {
         return t.name.Replace("(Clone)", "");
     }

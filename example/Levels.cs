@@ -22,14 +22,14 @@ static class Levels
         var cam = Scenes.Camera(7, -3, 16);
         cam.gameObject.AddComponent<MissionCamera>().cam = cam;
 
-        var core = Add<LevelCore>("LevelCore");
+        var core = Build.Add<LevelCore>("LevelCore");
         core.nDudeInit = 20;
         core.nDude3Star = 16;
         core.nDude2Star = 10;
         core.nDude1Star = 4;
 
-        var playerController = Add<PlayerController>("PlayerController");
-        var dudes = Add<DudeController>("DudeController").Set("dudePrefab", Assets.Dude);
+        var playerController = Build.Add<PlayerController>("PlayerController");
+        var dudes = Build.Add<DudeController>("DudeController").Set("dudePrefab", Assets.Dude);
         dudes.dudeContainer = Build.Obj("dudeContainer").transform;
         dudes.dudeMask = Build.Mask("Dude");
 
@@ -45,7 +45,7 @@ static class Levels
         else
             LayoutC();
 
-        var controller = Add<LevelController>("LevelController");
+        var controller = Build.Add<LevelController>("LevelController");
         controller.playerController = playerController;
         controller.gameOverPopupPrefab = Popups.GameOver;
         controller.pausePopupPrefab = Popups.Pause;
@@ -94,7 +94,7 @@ static class Levels
         Station("Station1", CheckPoint.Type.CheckPoint, 14, -6, 28, -12);
         var end = Station("End", CheckPoint.Type.End, 28, -12, 28, -12);
         var flag = end.transform.Child("flagTransform").gameObject.AddComponent<DalSpriteAnimation>();
-        flag.sprites = new[] { Art("flag1", 0.8f, 0.5f), Art("flag2", 0.8f, 0.5f), Art("flag3", 0.8f, 0.5f) };
+        flag.sprites = new[] { Build.Art("flag1", 0.8f, 0.5f), Build.Art("flag2", 0.8f, 0.5f), Build.Art("flag3", 0.8f, 0.5f) };
 
         Shape("Block", 7, -2, Box(2, 4));
         Coin(4.5f, 0.5f);
@@ -103,11 +103,11 @@ static class Levels
         Fence("PeriodicFence", 20, -6.5f, 20, -9, true);
         PowerUp(24, -9.85f);
 
-        var parallax = Add<ParallaxLayer>("ParallaxLayer");
+        var parallax = Build.Add<ParallaxLayer>("ParallaxLayer");
         parallax.strength = 0.5f;
         parallax.transforms = new[]
         {
-            Sprite("mountains", parallax.transform, 14, -16, 40, 8).transform, Sprite("clouds", parallax.transform, 14, 6, 40, 4).transform
+            Build.Sprite("mountains", parallax.transform, 14, -16, 40, 8).transform, Build.Sprite("clouds", parallax.transform, 14, 6, 40, 4).transform
         };
     }
 
@@ -125,35 +125,35 @@ static class Levels
         Shape("Rock", 7, -3, new Vector2(-2, -2), new Vector2(2, -2), new Vector2(0, 2));
         Coin(2.5f, 0.5f);
 
-        var mine = Add<Mine>("Mine", null, 4, 0);
+        var mine = Build.Add<Mine>("Mine", null, 4, 0);
         mine.gameObject.Box(0.5f, 0.5f, true);
         mine.radius = 1.5f;
-        mine.mineSpriteRenderer = Sprite("mineSpriteRenderer", mine.transform, 0, 0, 0.5f, 0.5f);
+        mine.mineSpriteRenderer = Build.Sprite("mineSpriteRenderer", mine.transform, 0, 0, 0.5f, 0.5f);
         mine.expParticle = Build.Obj("expParticle", mine.transform).Inactive();
         mine.expParticle.AddComponent<AudioSource>().clip = Build.Clip("explosion");
         mine.expParticle.AddComponent<PlayOnEnable>();
 
-        var landMine = Add<LandMine>("LandMine", null, 10.5f, -3.47f);
+        var landMine = Build.Add<LandMine>("LandMine", null, 10.5f, -3.47f);
         landMine.boxCollider2D = landMine.gameObject.Box(0.6f, 0.3f, true);
-        landMine.mineSpriteRenderer = Sprite("mineSpriteRenderer", landMine.transform, 0, 0, 0.6f, 0.3f);
+        landMine.mineSpriteRenderer = Build.Sprite("mineSpriteRenderer", landMine.transform, 0, 0, 0.6f, 0.3f);
         landMine.mineIdleColor = Color.gray;
         landMine.mineActiveColor = Color.red;
         landMine.detonateDuration = 0.5f;
         landMine.expParticle = Build.Obj("expParticle", landMine.transform).Inactive();
 
-        var rotator = Add<Rotator>("Rotator", null, 7, -9.5f);
+        var rotator = Build.Add<Rotator>("Rotator", null, 7, -9.5f);
         rotator.periodic = true;
         rotator.periodAngleOffset = -7;
         rotator.periodMaxRadius = 20;
         rotator.periodDuration = 1.5f;
         rotator.easeFunction = DalEasing.Ease.SmoothStart2Stop2;
-        var laser = Add<Laser>("Laser", rotator.transform);
-        Sprite("laserSprite", laser.transform, 0, 0, 0.6f, 0.8f);
+        var laser = Build.Add<Laser>("Laser", rotator.transform);
+        Build.Sprite("laserSprite", laser.transform, 0, 0, 0.6f, 0.8f);
         laser.mask = Build.Mask("Dude", "Shape2D");
         laser.laserStartPoint = Build.Obj("laserStartPoint", laser.transform, 0, 0.4f).transform;
         laser.lineRenderer = Build.Line("lineRenderer", laser.transform);
         laser.lineRenderer.positionCount = 2;
-        laser.parSystem = Add<ParticleSystem>("parSystem", laser.transform);
+        laser.parSystem = Build.Add<ParticleSystem>("parSystem", laser.transform);
 
         Fence("SteadyFence", 6, -4.9f, 6, -7.5f, false);
         Coin(20, -7.7f);
@@ -189,9 +189,9 @@ static class Levels
 
     static DudeKiller Killer(string name, float x, float y, float w, float h)
     {
-        var killer = Add<DudeKiller>(name, null, x, y);
+        var killer = Build.Add<DudeKiller>(name, null, x, y);
         killer.gameObject.Box(w, h, true);
-        Sprite("killerSprite", killer.transform, 0, 0, w, h);
+        Build.Sprite("killerSprite", killer.transform, 0, 0, w, h);
         return killer;
     }
 
@@ -199,13 +199,13 @@ static class Levels
 
     static void Player()
     {
-        var player = Add<Player>("Player");
-        player.rope = Add<Rope>("rope", player.transform);
+        var player = Build.Add<Player>("Player");
+        player.rope = Build.Add<Rope>("rope", player.transform);
         player.rope.lineRenderer = player.rope.gameObject.AddComponent<LineRenderer>();
         player.rope.ropeWidth = 0.1f;
         player.hookTransform = Build.Obj("hookTransform", player.transform).transform;
         player.shapeMask = Build.Mask("Shape2D");
-        player.Set("hookSpriteRenderer", Sprite("hookSpriteRenderer", player.hookTransform, 0, 0, 0.4f, 0.4f))
+        player.Set("hookSpriteRenderer", Build.Sprite("hookSpriteRenderer", player.hookTransform, 0, 0, 0.4f, 0.4f))
             .Set("ropeCanMoveColor", CanMove).Set("ropeCanMoveAndSendColor", CanSend).Set("ropeStoppedColor", Stopped);
     }
 
@@ -215,12 +215,12 @@ static class Levels
         var ui = canvas.gameObject.AddComponent<GameUIController>();
         ui.pauseButton = Build.Button("pauseButton", canvas.transform);
         ui.restartButton = Build.Button("restartButton", canvas.transform);
-        var bar = Build.Image("starBar", canvas.transform, Art("starBar", 6, 0.4f), 600, 40);
+        var bar = Build.Image("starBar", canvas.transform, Build.Art("starBar", 6, 0.4f), 600, 40);
         var stars = new Image[3];
         for (int i = 0; i < 3; i++)
             stars[i] = Build.Image("star" + (i + 1), bar.transform, null, 40, 40);
         ui.Set("stars", stars).Set("starBar", bar)
-            .Set("activeStarSprite", Art("starActive")).Set("inActiveStarSprite", Art("starInactive"));
+            .Set("activeStarSprite", Build.Art("starActive")).Set("inActiveStarSprite", Build.Art("starInactive"));
     }
 
     /// <summary>
@@ -228,16 +228,16 @@ static class Levels
     /// </summary>
     static CheckPoint Station(string name, CheckPoint.Type type, float x, float y, float nx, float ny)
     {
-        var cp = Add<CheckPoint>(name, null, x, y);
+        var cp = Build.Add<CheckPoint>(name, null, x, y);
         cp.type = type;
         var t = cp.transform;
         float minX = Mathf.Min(x, nx) - 4, minY = Mathf.Min(y, ny) - 4;
         float maxX = Mathf.Max(x, nx) + 4, maxY = Mathf.Max(y, ny) + 4;
         cp.Set("bounds", new Rect(minX - x, minY - y, maxX - minX, maxY - minY))
-            .Set("cabinSpriteRenderer", Sprite("cabinSpriteRenderer", t, 0, 0, 3, 3))
+            .Set("cabinSpriteRenderer", Build.Sprite("cabinSpriteRenderer", t, 0, 0, 3, 3))
             .Set("ropeAnchorPos", Build.Obj("ropeAnchorPos", t, 1, 1).transform)
             .Set("ropeHookPos", Build.Obj("ropeHookPos", t, 2.5f, 1).transform)
-            .Set("flagTransform", Sprite("flagTransform", t, 0, 2.5f, 0.8f, 0.5f).transform)
+            .Set("flagTransform", Build.Sprite("flagTransform", t, 0, 2.5f, 0.8f, 0.5f).transform)
             .Set("audioSource", Build.Audio("audioSource", t))
             .Set("dudeEnterClip", Build.Clip("dudeEnter")).Set("dudeExitClip", Build.Clip("dudeExit"));
         return cp;
@@ -274,10 +274,10 @@ static class Levels
 
     static void Coin(float x, float y)
     {
-        var coin = Add<Coin>("Coin", null, x, y);
+        var coin = Build.Add<Coin>("Coin", null, x, y);
         coin.gameObject.Box(0.5f, 0.5f, true);
         coin.Set("audioSource", Build.Audio("audioSource", coin.transform))
-            .Set("coinSprite", Sprite("coinSprite", coin.transform, 0, 0, 0.5f, 0.5f));
+            .Set("coinSprite", Build.Sprite("coinSprite", coin.transform, 0, 0, 0.5f, 0.5f));
     }
 
     /// <summary>
@@ -285,12 +285,12 @@ static class Levels
     /// </summary>
     static void ArrowShooter(float x, float y)
     {
-        var shooter = Add<ArrowShooter>("ArrowShooter", null, x, y);
+        var shooter = Build.Add<ArrowShooter>("ArrowShooter", null, x, y);
         shooter.shootPeriod = 1.3f;
         shooter.gameObject.Box(0.8f, 0.8f, true);
         shooter.arrowPoint = Build.Obj("arrowPoint", shooter.transform, 0, 0.6f).transform;
         shooter.spriteTransform = Build.Obj("spriteTransform", shooter.transform).transform;
-        shooter.shooterSpriteRenderer = Sprite("shooterSpriteRenderer", shooter.spriteTransform, 0, 0, 0.8f, 0.8f);
+        shooter.shooterSpriteRenderer = Build.Sprite("shooterSpriteRenderer", shooter.spriteTransform, 0, 0, 0.8f, 0.8f);
         shooter.shooterSpriteRenderer.color = new Color(0.6f, 0.4f, 0.2f);
     }
 
@@ -299,7 +299,7 @@ static class Levels
     /// </summary>
     static void Fence(string name, float x1, float y1, float x2, float y2, bool periodic)
     {
-        var fence = Add<ElectricFence>(name, null, x1, y1);
+        var fence = Build.Add<ElectricFence>(name, null, x1, y1);
         fence.node1 = Build.Obj("node1", fence.transform).transform;
         fence.node2 = Build.Obj("node2", fence.transform, x2 - x1, y2 - y1).transform;
         fence.dudeMask = Build.Mask("Dude");
@@ -321,20 +321,5 @@ static class Levels
         var powerUp = go.AddComponent<ExtraDudePowerUp>().Set("boxCollider2D", box);
         powerUp.nDudes = 6;
         powerUp.standingDudePrefab = Assets.StandingDude;
-    }
-
-    static T Add<T>(string name, Transform parent = null, float x = 0, float y = 0) where T : Component
-    {
-        return Build.Add<T>(name, parent, x, y);
-    }
-
-    static SpriteRenderer Sprite(string name, Transform parent, float x, float y, float w, float h)
-    {
-        return Build.Sprite(name, parent, x, y, w, h);
-    }
-
-    static Sprite Art(string name, float w = 1, float h = 1)
-    {
-        return Build.Art(name, w, h);
     }
 }

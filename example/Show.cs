@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Pelnelin;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -65,11 +64,11 @@ static class Show
     static string Describe(Graphic g)
     {
         if (g is Text text)
-            return g.name.Replace("(Clone)", "") + ": \"" + text.text + "\"";
+            return Host.Name(g.transform) + ": \"" + text.text + "\"";
         if (g is Image image && image.sprite != null)
         {
             float turn = Vector2.SignedAngle(Vector2.up, g.transform.up);
-            return g.name.Replace("(Clone)", "") + "=" + image.sprite.name + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "")
+            return Host.Name(g.transform) + "=" + image.sprite.name + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "")
                 + (Mathf.Abs(turn) > 0.5f ? " turned " + F(turn) : "");
         }
         return null;
@@ -108,7 +107,7 @@ static class Show
             .Append(Points(sliding.Select(d => d.transform.position)));
         // Booster effects are children of the riders.
         var effects = dudes.SelectMany(d => Enumerable.Range(0, d.transform.childCount).Select(d.transform.GetChild))
-            .Select(t => t.name.Replace("(Clone)", "")).Where(n => n != "holderSpriteRenderer" && n != "dudeDetachablePart");
+            .Select(Host.Name).Where(n => n != "holderSpriteRenderer" && n != "dudeDetachablePart");
         foreach (var effect in effects.GroupBy(n => n))
             sb.Append(", ").Append(effect.Key).Append(" on ").Append(effect.Count());
         var fallen = Object.FindObjectsOfType<DudeDetachablePart>().Where(p => p.transform.parent == null).ToList();
