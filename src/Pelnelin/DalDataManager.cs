@@ -85,9 +85,15 @@ namespace Pelnelin
 				string key = parts[1], value = parts[2];
 				switch (parts[0])
 				{
-					case "int": data[key] = int.Parse(value, CultureInfo.InvariantCulture); break;
-					case "long": data[key] = long.Parse(value, CultureInfo.InvariantCulture); break;
-					case "bool": data[key] = bool.Parse(value); break;
+					case "int":
+						data[key] = int.Parse(value, CultureInfo.InvariantCulture);
+						break;
+					case "long":
+						data[key] = long.Parse(value, CultureInfo.InvariantCulture);
+						break;
+					case "bool":
+						data[key] = bool.Parse(value);
+						break;
 					case "intlist":
 						List<int> list = new List<int>();
 						foreach (string item in value.Split(',', System.StringSplitOptions.RemoveEmptyEntries))
@@ -117,10 +123,22 @@ namespace Pelnelin
 				string type, value;
 				switch (pair.Value)
 				{
-					case int i: type = "int"; value = i.ToString(CultureInfo.InvariantCulture); break;
-					case long l: type = "long"; value = l.ToString(CultureInfo.InvariantCulture); break;
-					case bool b: type = "bool"; value = b.ToString(); break;
-					default: type = "intlist"; value = string.Join(",", (List<int>)pair.Value); break;
+					case int i:
+						type = "int";
+						value = i.ToString(CultureInfo.InvariantCulture);
+						break;
+					case long l:
+						type = "long";
+						value = l.ToString(CultureInfo.InvariantCulture);
+						break;
+					case bool b:
+						type = "bool";
+						value = b.ToString();
+						break;
+					default:
+						type = "intlist";
+						value = string.Join(",", (List<int>)pair.Value);
+						break;
 				}
 				sb.Append(type).Append(' ').Append(pair.Key).Append(' ').Append(value).Append('\n');
 			}

@@ -39,9 +39,12 @@ namespace Pelnelin
 		{
 			switch (ease)
 			{
-				case Ease.SmoothStop2: return SmoothStop2;
-				case Ease.SmoothStart2Stop2: return SmoothStart2Stop2;
-				default: return SmoothStart2;
+				case Ease.SmoothStop2:
+					return SmoothStop2;
+				case Ease.SmoothStart2Stop2:
+					return SmoothStart2Stop2;
+				default:
+					return SmoothStart2;
 			}
 		}
 
