@@ -337,8 +337,6 @@ namespace UnityEngine
     {
         Keyframe[] curveKeys;
 
-        public AnimationCurve() : this(new Keyframe[0]) { }
-
         public AnimationCurve(params Keyframe[] keys)
         {
             curveKeys = (Keyframe[])keys.Clone();
