@@ -67,14 +67,17 @@ public class PathFollower : MonoBehaviour {
         
         var currentPos = (Vector2) transform.position;
         float speedInDeltaTime = speed * deltaTime;
+        // Segments of no length in a row; more than two rounds of them means every point lies in
+        // one place, and the step ends there.
+        int zeroLengthSegments = 0;
 
-        while (speedInDeltaTime > 0) {
+        while (speedInDeltaTime > 0 && zeroLengthSegments <= 2 * wayPoints.Length) {
             int nextWayPointIdx = GetNextIdx(currentIdx);
-            // Only OneTime reaches here, since Loop and Patrol wrap. It stops at the last point
-            // even when moving in reverse.
+            // Only OneTime reaches here, since Loop and Patrol wrap. It stops at the point it
+            // reached last, the first one when moving in reverse.
             if (nextWayPointIdx >= wayPoints.Length || nextWayPointIdx < 0) {
                 completed = true;
-                transform.position = wayPoints[wayPoints.Length - 1];
+                transform.position = wayPoints[currentIdx];
                 return;
             }
 
@@ -82,6 +85,7 @@ public class PathFollower : MonoBehaviour {
             var diff = currentPos - nextWayPoint;
 
             float diffMagnitude = diff.magnitude;
+            zeroLengthSegments = diffMagnitude > 0 ? 0 : zeroLengthSegments + 1;
             if (speedInDeltaTime < diffMagnitude) {
                 currentPos = currentPos + (nextWayPoint - currentPos).normalized * speedInDeltaTime;
                 break;

@@ -26,21 +26,24 @@ public class PathFollowerSystem
 
                 Vector2 pos = follower.transform.position;
                 float dSpeed = follower.speed * deltaTime;
+                // Segments of no length in a row; more than two rounds of them means every point
+                // lies in one place, and the follower stays there this frame.
+                int zeroLengthSegments = 0;
 
-                while (dSpeed > 0f)
+                while (dSpeed > 0f && zeroLengthSegments <= 2 * follower.wayPoints.Length)
                 {
                     int nextIdx = GetNextIdx(follower, follower.currentIdx);
                     if (nextIdx >= follower.wayPoints.Length || nextIdx < 0)
                     {
                         follower.completed = true;
-                        follower.transform.position = follower.wayPoints[follower.wayPoints.Length - 1];
-                        // Leaves the whole Step, so followers still to be visited this frame do
-                        // not move until the next one.
-                        return;
+                        // Stops at the point reached last, the first one when moving in reverse.
+                        pos = follower.wayPoints[follower.currentIdx];
+                        break;
                     }
 
                     Vector2 targetPos = follower.wayPoints[nextIdx];
                     float dPos = (pos - targetPos).magnitude;
+                    zeroLengthSegments = dPos > 0 ? 0 : zeroLengthSegments + 1;
                     if (dSpeed < dPos)
                     {
                         pos += (targetPos - pos).normalized * dSpeed;

@@ -90,7 +90,7 @@ public class RulesTests
 
     [Theory]
     [InlineData(PathFollower.MovementType.OneTime, false, "(3,3)", true)]
-    [InlineData(PathFollower.MovementType.OneTime, true, "(3,3)", true)]
+    [InlineData(PathFollower.MovementType.OneTime, true, "(1,1)", true)]
     [InlineData(PathFollower.MovementType.Patrol, false, "(3,2)", false)]
     [InlineData(PathFollower.MovementType.Loop, false, "(2.29,2.29)", false)]
     [InlineData(PathFollower.MovementType.Loop, true, "(2.83,1)", false)]
@@ -111,6 +111,24 @@ public class RulesTests
         system.Step(5);
         var moved = Object.FindObjectOfType<PathFollower>();
         Assert.Equal((at, completed), (P(moved.transform.position), moved.completed));
+    }
+
+    [Fact]
+    public void ALoopOfOnePointKeepsItsFollowerThere()
+    {
+        Scene(() =>
+        {
+            var follower = new GameObject("Follower").AddComponent<PathFollower>();
+            follower.transform.position = new Vector3(1, 1);
+            follower.wayPoints = new[] { Vector2.zero };
+            follower.movementType = PathFollower.MovementType.Loop;
+            follower.speed = 1;
+        });
+        var system = new PathFollowerSystem();
+        system.Init();
+        // A path of no length must still end the step.
+        Assert.True(System.Threading.Tasks.Task.Run(() => system.Step(1)).Wait(5000));
+        Assert.Equal("(1,1)", P(Object.FindObjectOfType<PathFollower>().transform.position));
     }
 
     [Fact]
