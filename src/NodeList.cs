@@ -145,12 +145,14 @@ public class NodeList
     {
         var registeredPositions = new HashSet<DalIndex>();
         var positions = new List<Vector2>();
+        var normals = new List<Vector2>();
         var nodeList = new NodeList();
 
         for (int j = 0; j < shape2Ds.Length; j++)
         {
             var shape = shape2Ds[j];
             positions.Clear();
+            normals.Clear();
 
             for (int i = 0; i < shape.localPoints.Length; i++)
             {
@@ -164,12 +166,12 @@ public class NodeList
                 {
                     registeredPositions.Add(roundedPos);
                     positions.Add(pos);
+                    normals.Add(shape.normals[i]);
                 }
             }
 
-            // After duplicates are skipped, positions can be shorter than shape.normals, and the
-            // normals are still taken by position index.
-            nodeList.AddPolygon(positions, shape.normals);
+            // A skipped corner's normal is skipped with it, so each kept corner keeps its own.
+            nodeList.AddPolygon(positions, normals.ToArray());
         }
 
         return nodeList;

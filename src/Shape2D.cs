@@ -29,6 +29,7 @@ public class Shape2D : MonoBehaviour
     /// </summary>
     public void GetInputPath(Vector2 currentPos, Vector2 destination, List<Vector2> path)
     {
+        int firstNewPoint = path.Count;
         currentPos = transform.InverseTransformPoint(currentPos);
         destination = transform.InverseTransformPoint(destination);
 
@@ -84,7 +85,7 @@ public class Shape2D : MonoBehaviour
         normal = normals[destinationClosestP1] + normals[destinationClosestP2];
         path.Add(destinationClosest + normal.normalized * .25f);
 
-        for (int i = 0; i < path.Count; i++)
+        for (int i = firstNewPoint; i < path.Count; i++)
         {
             path[i] = transform.TransformPoint(path[i]);
         }

@@ -64,6 +64,25 @@ public class RopeTests
         Assert.Equal("(0,2)", Drag(3, 3));
     }
 
+    [Fact]
+    public void ACornerSharedByTwoShapesIsOneNodeAndTheOthersKeepTheirNormals()
+    {
+        // Two squares side by side share (2,0) and (2,2); the second adds only (4,0) and (4,2).
+        Scene(() =>
+        {
+            foreach (var x in new[] { 0, 2 })
+            {
+                var shape = new GameObject("Shape" + x).AddComponent<Shape2D>();
+                shape.transform.position = new Vector3(x, 0);
+                shape.localPoints = Square;
+                shape.normals = Outward;
+            }
+        });
+        var nodes = NodeList.CreateNodeList(Object.FindObjectsOfType<Shape2D>().OrderBy(s => s.transform.position.x).ToArray());
+        string Node(int id) => P(nodes.GetNode(id).pos) + " " + P(nodes.GetNode(id).surfaceNormal);
+        Assert.Equal(new[] { "(4,0) " + P(Outward[1]), "(4,2) " + P(Outward[2]) }, new[] { Node(4), Node(5) });
+    }
+
     [Theory]
     [InlineData(-0.8f)]
     [InlineData(0.8f)]
@@ -76,12 +95,12 @@ public class RopeTests
             shape.localPoints = Square.Select(p => p - Vector2.one).ToArray();
             shape.normals = Outward;
         });
-        var path = new List<Vector2>();
+        var path = new List<Vector2> { Vector2.zero };
         Object.FindObjectOfType<Shape2D>().GetInputPath(new Vector2(8.5f, y), new Vector2(11.5f, y), path);
-        // From beside the left side, round the two nearer corners, to beside the right side, all a
-        // quarter unit off the surface, in world space.
+        // After the point already there, from beside the left side, round the two nearer corners,
+        // to beside the right side, all a quarter unit off the surface, in world space.
         float corner = Mathf.Sign(y) * (1 + 0.25f / Mathf.Sqrt(2));
-        var expected = new[] { new Vector2(8.75f, y), new Vector2(9 - 0.25f / Mathf.Sqrt(2), corner), new Vector2(11 + 0.25f / Mathf.Sqrt(2), corner), new Vector2(11.25f, y) };
+        var expected = new[] { Vector2.zero, new Vector2(8.75f, y), new Vector2(9 - 0.25f / Mathf.Sqrt(2), corner), new Vector2(11 + 0.25f / Mathf.Sqrt(2), corner), new Vector2(11.25f, y) };
         Assert.Equal(expected.Select(P), path.Select(P));
     }
 
