@@ -51,6 +51,7 @@ namespace Pelnelin
 			if (courotine != null)
 			{
 				owner.StopCoroutine(courotine);
+				Executing = false;
 				if (complete)
 				{
 					if (onComplete != null)
@@ -58,6 +59,9 @@ namespace Pelnelin
 						onComplete();
 					}
 				}
+
+				courotine = null;
+				onComplete = null;
 			}
 		}
 	}

@@ -30,7 +30,7 @@ namespace Pelnelin
         public float InterpolatePingPong(float time)
         {
             float clampedTime = Mathf.Repeat(time, 1.0f);
-            if (Mathf.Repeat(time, 2.0f) > 1.0f)
+            if (Mathf.Repeat(time, 2.0f) >= 1.0f)
                 return InterpolateReverse(clampedTime);
             return Interpolate(clampedTime);
         }
