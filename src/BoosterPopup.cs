@@ -55,7 +55,7 @@ public class BoosterPopup : MonoBehaviour
             // Snaps to exactly the end scale, so any easing overshoot or rounding does not build
             // up over the loops.
             tutorialFingerImage.sprite = fingerDownSprite;
-            tutorialFingerImage.transform.localScale = Vector3.one;
+            tutorialFingerImage.transform.localScale = .9f * Vector3.one;
             yield return wait;
 
             tutorialFingerImage.sprite = fingerUpSprite;

@@ -89,6 +89,10 @@ public class DevWindow : MonoBehaviour
 			yield return null;
 		}
 
+		// Restarts once the window opened here is closed, so a second one is not opened over it.
+		while (devWindow != null)
+			yield return null;
+
 		//Restart
 		yield return CheckDevMode();
 	}

@@ -23,7 +23,7 @@ public class ParallaxLayer : MonoBehaviour
 
     private void Update() {
         for (int i = 0; i < positions.Length; i++) {
-            Vector3 positionOffset = positions[i] - cam.transform.position;
+            Vector3 positionOffset = cam.transform.position - positions[i];
 
             // Horizontal parallax only. Strength 0 keeps objects fixed in the world, and 1 moves
             // them with the camera.
