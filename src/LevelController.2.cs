@@ -203,9 +203,9 @@ public partial class LevelController : MonoBehaviour
     }
 
     /// <summary>
-    /// Offered from BoosterTutorialLevel on. At that exact level the player is first given
-    /// BoosterPrice coins, so the tutorial purchase is always affordable, and the booster is forced
-    /// to SpeedBooster.
+    /// Offered from BoosterTutorialLevel on. At that exact level a player short of BoosterPrice
+    /// coins is given BoosterPrice coins, so the tutorial purchase is always affordable, and the
+    /// booster is forced to SpeedBooster.
     /// </summary>
     private void ShowBoosterPopup()
     {
@@ -217,7 +217,8 @@ public partial class LevelController : MonoBehaviour
         if (levelNo == BoosterTutorialLevel)
         {
             boosterPopup.ShowTutorial();
-            CurrencyManager.CoinNumber += BoosterPrice;
+            if (CurrencyManager.CoinNumber < BoosterPrice)
+                CurrencyManager.CoinNumber += BoosterPrice;
         }
 
         boosterPopup.boosterPriceText.text = $"{BoosterPrice}";
@@ -340,8 +341,8 @@ public partial class LevelController : MonoBehaviour
     private void OnPauseButtonClicked()
     {
         // Also guards the Escape key, so a second pause popup cannot open while paused or after
-        // the level has ended.
-        if (!levelState.runSimulation)
+        // the level has ended; a failed level keeps running behind its game-over popup.
+        if (!levelState.runSimulation || levelState.missionFailed)
             return;
 
         levelState.runSimulation = false;

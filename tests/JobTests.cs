@@ -226,6 +226,9 @@ public class JobTests
         var offer = Show();
         Assert.Contains("boosterPriceText: \"5\"", offer);
         Assert.Contains("totals: coins 5", offer);
+        // A restart offers the booster again, but the tutorial gives no more coins.
+        if (level == 5)
+            Assert.Contains("totals: coins 5", Show("click BoosterPopup/closeButton;click pauseButton;click PausePopup/restartButton;wait 0.5"));
         Draw(draw);
         var active = Show("click randomBoosterButton;wait 1.5");
         Assert.Contains(effect, Line(active, "riders"));
@@ -319,8 +322,8 @@ public class JobTests
         switch (name)
         {
             case "mountains":
-                // ParallaxLayer: authored at x 14, the camera at x 7, strength 0.5.
-                Assert.Equal(17.5f, go.transform.position.x, 3);
+                // ParallaxLayer: authored at x 14, the camera at x 7, strength 0.5: half way to it.
+                Assert.Equal(10.5f, go.transform.position.x, 3);
                 break;
             case "flagTransform":
                 var flag = go.GetComponent<SpriteRenderer>();
@@ -362,6 +365,12 @@ public class JobTests
         Assert.True(tracker.Executing);
         Run("wait 0.6");
         Assert.Equal("abd!", order);
+        // A stopped routine is no longer tracked: its completion runs once, and never by itself.
+        tracker.Start(DalCoroutines.CallDelayed(0.5f, () => order += "x"), () => order += "?");
+        tracker.Stop(true);
+        tracker.Stop(true);
+        Run("wait 0.6");
+        Assert.Equal(("abd!?", false), (order, tracker.Executing));
         var loop = new DalUpdateLoop();
         var member = new Counter();
         loop.Add(member);
