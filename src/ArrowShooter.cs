@@ -17,7 +17,7 @@ public class ArrowShooter : MonoBehaviour {
     public SpriteRenderer shooterSpriteRenderer;
 
     [NonSerialized]
-    public bool collidingWidthDude;
+    public bool collidingWithDude;
 
     private float timer;
     
@@ -34,10 +34,10 @@ public class ArrowShooter : MonoBehaviour {
             Shoot = false;
         }
         
-        Wait(shootPeriod);
+        UpdateSquash(shootPeriod);
     }
 
-    private void Wait(float duration) {
+    private void UpdateSquash(float duration) {
         // t falls from 1 to 0 over the period, giving a squash of x from 0.8 to 1 and y from 1.2
         // to 1.
         float t = timer / duration; 
@@ -47,7 +47,7 @@ public class ArrowShooter : MonoBehaviour {
     }
 
     private void OnTriggerEnter2D(Collider2D other) {
-        collidingWidthDude = true;
+        collidingWithDude = true;
 
         // Dude is null when the other collider has no Dude component.
         Dude = other.GetComponent<Dude>();

@@ -33,9 +33,9 @@ public class ArrowShooterSystem
                 arrows.Add(arrow);
             }
 
-            if (shooter.collidingWidthDude)
+            if (shooter.collidingWithDude)
             {
-                shooter.collidingWidthDude = false;
+                shooter.collidingWithDude = false;
                 dudeController.KillDude(shooter.Dude, Vector2.zero);
             }
         }

@@ -32,12 +32,12 @@ public class DudeSendingSystem
     /// Sending begins on a tap while the rope allows it; later taps send one dude each, at least
     /// 0.06 s apart, from the end of the list backwards.
     /// </summary>
-    public void Step(float deltaTime, bool inputSend, RopeStateMachine.RopeState ropeRopeState)
+    public void Step(float deltaTime, bool inputSend, RopeStateMachine.RopeState ropeState)
     {
         dudeSendingTimer -= deltaTime;
 
-        bool canSend = ropeRopeState == RopeStateMachine.RopeState.Stopped
-                    || ropeRopeState == RopeStateMachine.RopeState.CanMoveAndCanSend;
+        bool canSend = ropeState == RopeStateMachine.RopeState.Stopped
+                    || ropeState == RopeStateMachine.RopeState.CanMoveAndCanSend;
         // Sending finishes only after the last dude is dispatched and every follower has arrived,
         // so SendingComplete fires once per batch.
         if (sending && currentDude == null && dudePathFollowerSystem.AllFollowersCompleted())

@@ -17,7 +17,7 @@ public class ElectricFence : MonoBehaviour {
     
     private float timer;
 
-    public bool CollidingWithPlayer { get; private set; }
+    public bool CollidingWithDude { get; private set; }
 
     public Color electricColor;
     public Color periodicElectricColor;
@@ -66,7 +66,7 @@ public class ElectricFence : MonoBehaviour {
         if (active) {
             SendRay();
         } else {
-            CollidingWithPlayer = false;
+            CollidingWithDude = false;
         }
 
         UpdateLineRenderer(node1.transform.position, node2.transform.position);
@@ -80,9 +80,9 @@ public class ElectricFence : MonoBehaviour {
         var dir = diff.normalized;
 
         var hitResult = Physics2D.Raycast(fromPos, dir, diff.magnitude, dudeMask.value);
-        CollidingWithPlayer = hitResult.collider != null;
+        CollidingWithDude = hitResult.collider != null;
         // Dude keeps the last hit and is not cleared when the ray misses, so read it only while
-        // CollidingWithPlayer is true.
+        // CollidingWithDude is true.
         if (hitResult.collider != null) {
             Dude = hitResult.collider.gameObject.GetComponent<Dude>();
         }

@@ -15,11 +15,11 @@ public class ElectricFenceSystem
 
     public void Step(float deltaTime)
     {
-        // Kills the fence's dude every frame the fence reports contact with the player.
+        // Kills the fence's dude every frame the fence reports contact with a dude.
         foreach (ElectricFence fence in electricFences)
         {
             fence.Step(deltaTime);
-            if (fence.CollidingWithPlayer)
+            if (fence.CollidingWithDude)
             {
                 dudeController.KillDude(fence.Dude, Vector2.zero);
             }

@@ -83,7 +83,7 @@ public class LevelCompletePopup : MonoBehaviour
         Vector3 startPos = coinStartPos.position;
 
         RectTransform[] coinTransforms = new RectTransform[nEarnedCoins];
-        Vector3[] misPositions = new Vector3[nEarnedCoins];
+        Vector3[] midPositions = new Vector3[nEarnedCoins];
 
         for (int i = 0; i < nEarnedCoins; i++)
         {
@@ -95,7 +95,7 @@ public class LevelCompletePopup : MonoBehaviour
 
             // The range spans both signs, so the midpoint shifts randomly either left or right by
             // up to 200.
-            misPositions[i] = Vector3.Lerp(startPos, endPos, 0.5f) + Vector3.left * Random.Range(-200f, 200f);
+            midPositions[i] = Vector3.Lerp(startPos, endPos, 0.5f) + Vector3.left * Random.Range(-200f, 200f);
         }
 
         yield return Pelnelin.DalCoroutines.PlayAnimationLoop(0.5f, (nTime) =>
@@ -104,7 +104,7 @@ public class LevelCompletePopup : MonoBehaviour
             {
                 // The two lerps give (1-t)²·start + t(1-t)·mid + t·end. At t 0.5 that is 0.25,
                 // 0.25 and 0.5, a curve bent toward the random point.
-                Vector3 mid = Vector3.Lerp(startPos, misPositions[i], nTime);
+                Vector3 mid = Vector3.Lerp(startPos, midPositions[i], nTime);
                 mid = Vector3.Lerp(mid, endPos, nTime);
 
                 coinTransforms[i].position = mid;

@@ -1,6 +1,5 @@
 using System.Collections;
 using Pelnelin;
-using Coroutine = Pelnelin.DalCoroutines;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -532,7 +531,7 @@ public partial class LevelController : MonoBehaviour
     {
         DalInterpolation rotationInter = new DalInterpolation(-10, 10, DalEasing.SmoothStart2Stop2);
 
-        yield return Coroutine.PlayAnimationLoopRepeat(0.25f, (nTime, counter) =>
+        yield return DalCoroutines.PlayAnimationLoopRepeat(0.25f, (nTime, counter) =>
         {
             foreach (var dude in dudeController.dudes)
                 dude.dudeDetachablePart.transform.localRotation = Quaternion.Euler(0f, 0f, rotationInter.InterpolatePingPong(nTime, counter));
@@ -546,7 +545,7 @@ public partial class LevelController : MonoBehaviour
         if (levelState.missionCompleted || levelState.missionFailed)
             return;
 
-        SoundManager.PlayerLevelFailed();
+        SoundManager.PlayLevelFailed();
 
         levelState.missionFailed = true;
 

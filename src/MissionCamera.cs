@@ -1,7 +1,6 @@
 using System.Collections;
 using Pelnelin;
 using UnityEngine;
-using Coroutine = Pelnelin.DalCoroutines;
 
 public class MissionCamera : MonoBehaviour
 {
@@ -44,7 +43,7 @@ public class MissionCamera : MonoBehaviour
     {
         DalInterpolation sizeInter = new DalInterpolation(cam.orthographicSize, newSize, DalEasing.SmoothStop2);
         DalInterpolationV2 posInter = new DalInterpolationV2(cam.transform.position, camCenter, DalEasing.SmoothStop2);
-        yield return Coroutine.PlayAnimationLoop(0.25f, nTime =>
+        yield return DalCoroutines.PlayAnimationLoop(0.25f, nTime =>
         {
             cam.orthographicSize = sizeInter.Interpolate(nTime);
             cam.transform.SetXY(posInter.Interpolate(nTime));

@@ -159,12 +159,12 @@ public partial class Player : MonoBehaviour {
         return false;
     }
 
-    public void SetRopeState(RopeStateMachine.RopeState ropeRopeState) {
-        if (ropeRopeState == RopeStateMachine.RopeState.CanMoveAndCanSend) {
+    public void SetRopeState(RopeStateMachine.RopeState ropeState) {
+        if (ropeState == RopeStateMachine.RopeState.CanMoveAndCanSend) {
             hookSpriteRenderer.color = ropeCanMoveAndSendColor.ChangeAlpha(0.75f);
             rope.lineRenderer.startColor = ropeCanMoveAndSendColor;
             rope.lineRenderer.endColor = ropeCanMoveAndSendColor;
-        } else if (ropeRopeState == RopeStateMachine.RopeState.CanMove) {
+        } else if (ropeState == RopeStateMachine.RopeState.CanMove) {
             hookSpriteRenderer.color = ropeCanMoveColor.ChangeAlpha(0.75f);
             rope.lineRenderer.startColor = ropeCanMoveColor;
             rope.lineRenderer.endColor = ropeCanMoveColor;

@@ -15,7 +15,7 @@ public class SoundButton : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        soundButton.onClick.AddListener(OnSoundButttonClicked);
+        soundButton.onClick.AddListener(OnSoundButtonClicked);
         UpdateIcon();
     }
 
@@ -34,7 +34,7 @@ public class SoundButton : MonoBehaviour
     /// <summary>
     /// Saves straight away, so the toggle persists even if the app is closed before any later save.
     /// </summary>
-    private void OnSoundButttonClicked()
+    private void OnSoundButtonClicked()
     {
         SoundManager.SoundOn = !SoundManager.SoundOn;
         DalDataManager.Save();

@@ -57,7 +57,7 @@ public class SoundManager : UnitySingleton<SoundManager>
         Instance.levelSoundEffectAudioSource.Play();
     }
 
-    public static void PlayerLevelFailed()
+    public static void PlayLevelFailed()
     {
         if (!SoundOn)
             return;

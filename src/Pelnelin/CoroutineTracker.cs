@@ -10,7 +10,7 @@ namespace Pelnelin
 	/// </summary>
 	public class CoroutineTracker
 	{
-		Coroutine courotine;
+		Coroutine coroutine;
 		Action onComplete;
 		public MonoBehaviour owner;
 
@@ -24,7 +24,7 @@ namespace Pelnelin
 
 		public void Start(IEnumerator routine, System.Action onComplete = null)
 		{
-			courotine = owner.StartCoroutine(Track(routine));
+			coroutine = owner.StartCoroutine(Track(routine));
 			this.onComplete = onComplete;
 		}
 
@@ -39,7 +39,7 @@ namespace Pelnelin
 			if (onComplete != null)
 				onComplete();
 
-			courotine = null;
+			coroutine = null;
 			onComplete = null;
 		}
 
@@ -48,9 +48,9 @@ namespace Pelnelin
 		/// </summary>
 		public void Stop(bool complete = false)
 		{
-			if (courotine != null)
+			if (coroutine != null)
 			{
-				owner.StopCoroutine(courotine);
+				owner.StopCoroutine(coroutine);
 				Executing = false;
 				if (complete)
 				{
@@ -60,7 +60,7 @@ namespace Pelnelin
 					}
 				}
 
-				courotine = null;
+				coroutine = null;
 				onComplete = null;
 			}
 		}

@@ -84,9 +84,9 @@ namespace Pelnelin
 		/// <summary>
 		/// Waits in scaled time, so a Time.timeScale of 0 holds the call back.
 		/// </summary>
-		public static IEnumerator CallDelayed(float delayRealTime, System.Action func)
+		public static IEnumerator CallDelayed(float delay, System.Action func)
 		{
-			yield return new WaitForSeconds(delayRealTime);
+			yield return new WaitForSeconds(delay);
 			func();
 		}
 
