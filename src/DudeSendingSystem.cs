@@ -62,7 +62,7 @@ public class DudeSendingSystem
             }
             else
             {
-                dudeSendingTimer = 0.06f;
+                dudeSendingTimer = DudePathFollower.MinWaitTime;
 
                 int nDude = dudeController.dudes.Count;
 

@@ -45,7 +45,7 @@ public class ExtraDudePowerUpSystem
                     dude.pathFollower.Setup(extraDudePowerUp.FollowerTargetCheckPoint, extraDudePowerUp.FollowerPath, offset, extraDudePowerUp.FollowerSpeed);
                     dude.pathFollower.currentIdx = extraDudePowerUp.FollowerIdx;
                     dude.transform.position = extraDudePowerUp.FollowerPos;
-                    extraDudePowerUp.timer = 0.06f;
+                    extraDudePowerUp.timer = DudePathFollower.MinWaitTime;
                     dudePathFollowerSystem.Add(dude.pathFollower);
                 }
             }

@@ -258,7 +258,7 @@ public partial class LevelController : MonoBehaviour
     {
         if (boosterType == BoosterTypeList.SpeedBooster)
         {
-            dudeSendingSystem.dudeSpeed = 20f;
+            dudeSendingSystem.dudeSpeed = DudeSendingSystem.FastSpeed;
             foreach (var dude in dudeController.dudes)
             {
                 var dudeEffect = Instantiate(boosterType.dudeEffectPrefab, dude.transform).transform;
