@@ -1,7 +1,5 @@
 using System;
-using System.Numerics;
 using UnityEngine;
-using Vector2 = UnityEngine.Vector2;
 
 public class ArrowShooter : MonoBehaviour {
     public Dude Dude { get; private set; }
@@ -43,7 +41,7 @@ public class ArrowShooter : MonoBehaviour {
         float t = timer / duration; 
         float x = 1 - t * 0.2f;
         float y = 1 + t * 0.2f;
-        spriteTransform.transform.localScale = new UnityEngine.Vector3(x, y, 1.0f);
+        spriteTransform.transform.localScale = new Vector3(x, y, 1.0f);
     }
 
     private void OnTriggerEnter2D(Collider2D other) {

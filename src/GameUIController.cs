@@ -35,7 +35,7 @@ public class GameUIController : MonoBehaviour
 
         for (int i = 0; i < nDudeStars.Length; i++)
         {
-            float offset = (float)nDudeStars[i] / (float)nDudeMax;
+            float offset = (float)nDudeStars[i] / nDudeMax;
             float barWidth = starBar.rectTransform.sizeDelta.x;
             Vector2 barOffsetPoint = new Vector2(offset * barWidth, 0);
 
@@ -50,7 +50,7 @@ public class GameUIController : MonoBehaviour
     /// </summary>
     public void UpdateBar(int nDudeCurrent, int nStars)
     {
-        float fillRatio = (float)nDudeCurrent / (float)nDudeMax;
+        float fillRatio = (float)nDudeCurrent / nDudeMax;
         starBar.fillAmount = fillRatio;
 
         for (int i = 0; i < nDudeStars.Length; i++)
