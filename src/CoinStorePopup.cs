@@ -28,7 +28,7 @@ public class CoinStorePopup : MonoBehaviour
 
     #endregion ### Inspector Fields ###
 
-    #region ### Serialized Fields ###
+    #region ### Private Fields ###
 
     /// <summary>
     /// The last balance shown, compared with CurrencyManager.CoinNumber each frame.
@@ -37,7 +37,7 @@ public class CoinStorePopup : MonoBehaviour
 
     private Coroutine updateCoinNumber;
 
-    #endregion ### Serialized Fields ###
+    #endregion ### Private Fields ###
 
     #region ### Unity Methods ###
 

@@ -9,11 +9,11 @@ using UnityEngine.UI;
 /// </summary>
 public class ExtraDudeEffect : MonoBehaviour
 {
-    #region ### Serializeda Fields ###
+    #region ### Serialized Fields ###
 
     [SerializeField] private SpriteRenderer dudeSpriteRenderer;
 
-    #endregion ### Serializeda Fields ###
+    #endregion ### Serialized Fields ###
 
     #region ### Public Methods ###
 

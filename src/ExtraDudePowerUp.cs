@@ -110,7 +110,7 @@ public class ExtraDudePowerUp : MonoBehaviour
     }
 
 
-    #endregion ### Methods ###
+    #endregion ### Public Methods ###
 
     void OnTriggerEnter2D(Collider2D other)
     {
