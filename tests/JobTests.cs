@@ -8,13 +8,13 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test a job of the plan, started the way the program starts it: the host on a fresh save
+/// One test a job, started the way the program starts it: the host on a fresh save
 /// folder, typed commands, and what the screen, the log or the save then hold.
 /// </summary>
 public class JobTests
 {
     [Fact]
-    public void J01_StartUpMigratesAnOldSaveStartsTheServicesAndOpensTheMenu()
+    public void StartUpMigratesAnOldSaveStartsTheServicesAndOpensTheMenu()
     {
         // A save of install version 0: star lists but no star total.
         Start("intlist 0 2,3,1");
@@ -32,7 +32,7 @@ public class JobTests
     [Theory]
     [InlineData("3,2", "scene Level2")]
     [InlineData("3,3,3,3,3,3,3,3,3,3,3", "scene LevelMenu")]
-    public void J02_MainMenuShowsTotalsPlaysTheNextLevelAndEscapeQuits(string done, string played)
+    public void MainMenuShowsTotalsPlaysTheNextLevelAndEscapeQuits(string done, string played)
     {
         Start("intlist 0 " + done, "long coin 7", "long star 5", "int install_version 1");
         var menu = Show("wait 2");
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_SoundAndMusicTogglesAreSavedAtOnceAndStopTheMusic()
+    public void SoundAndMusicTogglesAreSavedAtOnceAndStopTheMusic()
     {
         Start();
         Assert.Contains("soundButtonIcon=soundOff", Show("wait 2;click soundButton"));
@@ -60,7 +60,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_RemoveAdsIsRefusedByTheStoreAndAPaidPurchaseRemovesAdsAndTheButton()
+    public void RemoveAdsIsRefusedByTheStoreAndAPaidPurchaseRemovesAdsAndTheButton()
     {
         Start();
         Assert.Contains("[RemoveAdsButton]", Show("wait 2;click RemoveAdsButton;wait 0.1"));
@@ -80,7 +80,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_LevelMenuShowsLocksAndStarsAndOpensUnlockedLevels()
+    public void LevelMenuShowsLocksAndStarsAndOpensUnlockedLevels()
     {
         Start("intlist 0 3,1", "int install_version 1");
         var menu = Show("wait 2;click levelMenuButton;wait 0.5");
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_PlayingALevelWrapsTheRopeSendsTheRidersAndCompletesAtTheEnd()
+    public void PlayingALevelWrapsTheRopeSendsTheRidersAndCompletesAtTheEnd()
     {
         Level(1);
         Assert.Contains("hook (14,-6) green (can send), rope (1,1) (8,0) (14,-6)", Show(Leg1));
@@ -106,7 +106,7 @@ public class JobTests
     [Theory]
     [InlineData(1, "scene Level2")]
     [InlineData(10, "scene MainMenu")]
-    public void J07_LevelCompleteSavesProgressAndCoinsAndOffersDoubleCoinsAndContinue(int level, string next)
+    public void LevelCompleteSavesProgressAndCoinsAndOffersDoubleCoinsAndContinue(int level, string next)
     {
         // Levels 1 and 10 share level 1's layout; 10 is the last.
         Level(level);
@@ -129,7 +129,7 @@ public class JobTests
     [InlineData(2, "Rotator", 1, 2.8f, 2)]
     [InlineData(3, "Spikes", 0, 0, 0.1f)]
     [InlineData(3, "Saw", 0, -1, 2)]
-    public void J08_TrapsKillARiderInTheirReach(int level, string trap, float dx, float dy, float seconds)
+    public void TrapsKillARiderInTheirReach(int level, string trap, float dx, float dy, float seconds)
     {
         // A waiting rider put where the trap reaches: the arrows' way, the fences' wires, the mines,
         // the sweep of the laser on its rotator, the spikes and the saw's path.
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_CoinsArePickedBankedAtAStationAndReturnedByAStationRestart()
+    public void CoinsArePickedBankedAtAStationAndReturnedByAStationRestart()
     {
         Level(1);
         Run(Leg1, Send, Leg2, "press 20 5;wait 0.5;release");
@@ -155,7 +155,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_TheExtraRiderPowerUpBringsItsRidersAlong()
+    public void TheExtraRiderPowerUpBringsItsRidersAlong()
     {
         Level(1);
         // Restarting from the station while riders slide over the power-up brings back only the
@@ -181,7 +181,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_GameOverWhenTheStarsFallToZeroAndRestartFromTheStation()
+    public void GameOverWhenTheStarsFallToZeroAndRestartFromTheStation()
     {
         Level(3);
         var over = Show("press 2.5 1;move 4.5 1;move 9.5 1;move 14 -6;release", "press 20 5;wait 3;release");
@@ -192,7 +192,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_PauseStopsPlayAndOffersResumeRestartAndMenus()
+    public void PauseStopsPlayAndOffersResumeRestartAndMenus()
     {
         Level(1);
         var paused = Show("key Escape");
@@ -204,7 +204,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_RestartPopupRestartsFromTheStationOrTheStartOrCloses()
+    public void RestartPopupRestartsFromTheStationOrTheStartOrCloses()
     {
         Level(2);
         var reached = Line(Show("press 2.5 1;move 7 1;move 14 -6;release", "press 20 5;wait 5;release"), "station Station1");
@@ -219,7 +219,7 @@ public class JobTests
     [InlineData(8, 0, "riders 40, sliding 0, ExtraDudeEffect on 20", 0.6)]
     [InlineData(8, 1, "DudeShield on 20", 0.6)]
     [InlineData(8, 2, "SpeedEffect on 20", 1.2)]
-    public void J14_BoostersAreBoughtForFiveCoinsAndTakeEffect(int level, int draw, string effect, double gap)
+    public void BoostersAreBoughtForFiveCoinsAndTakeEffect(int level, int draw, string effect, double gap)
     {
         // At level 5 the tutorial gives the price and forces speed, whatever the draw.
         Level(level, "long coin " + (level == 5 ? 0 : 5));
@@ -239,7 +239,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_CoinStoreShowsPacksRefusesUnpaidPurchasesAndCountsUpThePaidOnes()
+    public void CoinStoreShowsPacksRefusesUnpaidPurchasesAndCountsUpThePaidOnes()
     {
         Level(6);
         var store = Show("click randomBoosterButton;wait 0.5");
@@ -260,7 +260,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_RateUsShowsOnLevelTenOnceASessionAndNeverAgainAfterRate()
+    public void RateUsShowsOnLevelTenOnceASessionAndNeverAgainAfterRate()
     {
         Level(10);
         Assert.Contains("RateUsPopup:", Show());
@@ -272,7 +272,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_TutorialFingerDragsTheHookAndTheHintShowsUntilPlayLeavesTheStart()
+    public void TutorialFingerDragsTheHookAndTheHintShowsUntilPlayLeavesTheStart()
     {
         Level(0);
         Assert.Matches("dragging.*hint hidden", Line(Show(), "tutorial finger"));
@@ -287,7 +287,7 @@ public class JobTests
     [InlineData(1, "", 1)]
     [InlineData(1, "bool ads_removed True", 0)]
     [InlineData(0, "", 0)]
-    public void J18_InterstitialsAfterTheIntervalAndAnalyticsEventsAreLogged(int level, string saved, int ads)
+    public void InterstitialsAfterTheIntervalAndAnalyticsEventsAreLogged(int level, string saved, int ads)
     {
         Level(level, saved);
         Assert.Contains($"Firebase event: level_start level={level}", Log);
@@ -313,7 +313,7 @@ public class JobTests
     [InlineData(0, "wait 0.5", "TutorialFinger")]
     [InlineData(2, "press 2.5 1;move 7 1;move 14 -6;release;press 20 5;wait 0.5", "expParticle")]
     [InlineData(1, Leg1 + ";" + Send + ";" + Leg2 + ";" + SendToEnd, "shine")]
-    public void J19_SceneComponentsDoTheirWorkWhereTheyArePlaced(int level, string commands, string name)
+    public void SceneComponentsDoTheirWorkWhereTheyArePlaced(int level, string commands, string name)
     {
         Level(level);
         if (commands != "")
@@ -350,7 +350,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_ToolkitCallsWorkWhenTheGameMakesThem()
+    public void ToolkitCallsWorkWhenTheGameMakesThem()
     {
         // Events (lower orders first), a tracked delayed call, the update loop and extensions, on
         // a level's objects.
@@ -397,7 +397,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J21_DevWindowOpensOnTheTapSequenceAndAnswersAWrongPassword()
+    public void DevWindowOpensOnTheTapSequenceAndAnswersAWrongPassword()
     {
         Start();
         Run("wait 2");
