@@ -18,8 +18,7 @@ public class DudeDetachablePart : MonoBehaviour
     {
         if (SoundManager.SoundOn)
         {
-            var clip = type.GetDeathSound();
-            audioSource.clip = clip;
+            audioSource.clip = type.GetDeathSound();
             audioSource.pitch = Random.Range(0.8f, 1.2f);
             audioSource.Play();
         }

@@ -33,8 +33,6 @@ public partial class Player : MonoBehaviour {
 
     public void HandleInput(PlayerController.PlayerInput input, out bool insideRadius)
     {
-        var fingerPos = input.fingerPos;
-        
         if (input.fingerDown) {
             // A drag starts only when the finger goes down within 1 unit of the hook. It lasts
             // until release even if the finger moves away.
@@ -46,7 +44,7 @@ public partial class Player : MonoBehaviour {
         }
 
         if (moveRopeByInput) {
-            MoveRope(fingerPos);
+            MoveRope(input.fingerPos);
         }
         
         insideRadius = moveRopeByInput;

@@ -23,8 +23,7 @@ public class PlayerController : MonoBehaviour {
     }
 
     private void Update() {
-        var mousePos = (Vector2) cam.ScreenToWorldPoint(DalInput.FingerScreenPos());
-        fingerPos = mousePos;
+        fingerPos = cam.ScreenToWorldPoint(DalInput.FingerScreenPos());
 
         // A press only counts when it begins off the UI. Release always clears it.
         if (!DalInput.IsOnUI() && DalInput.IsFingerDown()) {
