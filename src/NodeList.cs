@@ -45,7 +45,7 @@ public class NodeList
     /// Returns the first unprocessed node inside the triangle, ordered by angle from the t1–t2
     /// line; ties go to the node nearer t1. Returns -1 if there is none.
     /// </summary>
-    public int GetNodesInsideTriangle(Vector2 t1, Vector2 t2, Vector2 t3, int lastNodeId)
+    public int GetNodeInsideTriangle(Vector2 t1, Vector2 t2, Vector2 t3, int lastNodeId)
     {
         int closestId = -1;
         float distance = float.MaxValue;

@@ -81,7 +81,7 @@ public class RopeMover
     private void HandleRopeAdd()
     {
         Vector2 lastNodePos = ropeData.LastNodePos;
-        int nodeId = nodeList.GetNodesInsideTriangle(lastNodePos, ropeOldEnd, ropeNewEnd, ropeData.LastNodeId);
+        int nodeId = nodeList.GetNodeInsideTriangle(lastNodePos, ropeOldEnd, ropeNewEnd, ropeData.LastNodeId);
         while (nodeId != -1)
         {
             var node = nodeList.GetNode(nodeId);
@@ -94,7 +94,7 @@ public class RopeMover
             ropeData.AddNode(node.id);
 
             lastNodePos = ropeData.LastNodePos;
-            nodeId = nodeList.GetNodesInsideTriangle(lastNodePos, ropeOldEnd, ropeNewEnd, ropeData.LastNodeId);
+            nodeId = nodeList.GetNodeInsideTriangle(lastNodePos, ropeOldEnd, ropeNewEnd, ropeData.LastNodeId);
         }
     }
 
